@@ -118,8 +118,8 @@ namespace ClockSaver
                     frmSecondaryScreen f = new frmSecondaryScreen();
                     pSecondaryForms.Add(f);
 
-                    // Forwarding input from every monitor lets movement or a click on any screen
-                    // close the saver.
+                    // Forwarding input from every monitor lets movement, a click or a key on any
+                    // screen close the saver.
                     f.MouseMove += new MouseEventHandler(ScreenSaverForm_MouseMove);
                     f.MouseDown += new MouseEventHandler(ScreenSaverForm_MouseDown);
                     f.KeyDown += new KeyEventHandler(ScreenSaverForm_KeyDown);
@@ -220,7 +220,8 @@ namespace ClockSaver
 
         private void ScreenSaverForm_KeyDown(object sender, KeyEventArgs e)
         {
-
+            if (!pSwiInitializing)
+                Close();
         }
 
         private void ScreenSaverForm_MouseDown(object sender, MouseEventArgs e)

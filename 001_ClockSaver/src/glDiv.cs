@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 using CsGL.OpenGL;
 
-namespace ClockSaver
+namespace glDiv
 {
 	public class glDiv : OpenGLControl
 	{
