@@ -33,6 +33,7 @@ namespace ClockSaver
                 Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(cRegPath);
                 if (rk == null) return cDMNone;
                 object mode = rk.GetValue(cDMKey);
+                rk.Close();
                 if (mode == null) return cDMNone;
                 return mode.ToString();
             }
@@ -55,7 +56,9 @@ namespace ClockSaver
             {
                 Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(cRegPath);
                 if (rk == null) return 1;
-                if (rk.GetValue(cCTKey) != null) return int.Parse(rk.GetValue(cCTKey).ToString());
+                object type = rk.GetValue(cCTKey);
+                rk.Close();
+                if (type != null) return int.Parse(type.ToString());
                 return 1;
             }
             set
@@ -78,6 +81,7 @@ namespace ClockSaver
                 Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(cRegPath);
                 if (rk == null) return Application.StartupPath;
                 object path = rk.GetValue(cPathKey);
+                rk.Close();
                 if (path == null) return Application.StartupPath;
                 return path.ToString();
             }

@@ -245,10 +245,7 @@ namespace ClockSaver
                     return;
                 }
             }
-            else
-            {
-                base.WndProc(ref m);
-            }
+            base.WndProc(ref m);
         } 
 
         protected override void OnClosing(CancelEventArgs e)

@@ -12,15 +12,16 @@ namespace ClockSaver
         #region texture related
         public static bool LoadTexture(string parFileName, string parZipName, ref uint[] parTexture, bool Alpha, ref Bitmap pBmp)        // Load Bitmaps And Convert To Textures
         {
+            ZipFile myZip = null;
             try
             {
-                // Any zip or image failure returns true with pBmp unchanged and no texture
+                // Any zip or image failure returns false with pBmp unchanged and no texture
                 // generated.
-                ZipFile myZip = new ZipFile(parZipName);
+                myZip = new ZipFile(parZipName);
                 ZipEntry myEntry = myZip.GetEntry(parFileName);
                 pBmp = new Bitmap(myZip.GetInputStream(myEntry));
             }
-            catch { return true; }
+            catch { if (myZip != null) myZip.Close(); return false; }
 
             Bitmap TextureImage=pBmp;
             BitmapData bmpData;
@@ -50,6 +51,8 @@ namespace ClockSaver
                 // Unlock only after the upload, because Scan0 is valid only while the bits are
                 // locked.
                 TextureImage.UnlockBits(bmpData);
+                // The bitmap is no longer read from its entry stream once uploaded.
+                myZip.Close();
 
                 return true;
             }

@@ -342,7 +342,7 @@ namespace ClockSaver
 
 			int i = 0;
 			string line;			
-			ZipFile pzf;
+			ZipFile pzf = null;
 			ZipEntry ze;
             // Numbers are parsed with a US culture so a decimal point is read correctly on
             // machines whose culture uses a comma.
@@ -359,6 +359,7 @@ namespace ClockSaver
 			}
 			catch
 			{
+				if (pzf != null) pzf.Close();
 				return false; 
 			}
 			while ((line = sr.ReadLine()) != null)			

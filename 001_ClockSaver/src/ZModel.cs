@@ -86,6 +86,7 @@ namespace ClockSaver
       object[] Hashes = new object[Textures.Count];
       Textures.CopyTo(Hashes, 0);
       int newTexNum = 0;
+      List<DataRow> setRows = new List<DataRow>();
       foreach (System.Collections.DictionaryEntry Hash in Hashes)
       {
         ZTexture texture = (ZTexture)Hash.Value;
@@ -96,11 +97,12 @@ namespace ClockSaver
         foreach (DataRow row in parDS.Tables["Meshes"].Rows)
         {
           int r = (int)row["Texture"];
-          // A row that already holds an index could still match a later texture whose OpenGL ID
-          // equals that index.
-          if (r == (int)texture.OpenGLID)
+          // A row that already holds an index is skipped, so a later texture whose OpenGL ID
+          // equals that index does not match it.
+          if (r == (int)texture.OpenGLID && !setRows.Contains(row))
           {
             row["Texture"] = newTexNum;
+            setRows.Add(row);
           }
         }
         newTexNum += 1;

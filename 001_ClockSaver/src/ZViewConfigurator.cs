@@ -19,6 +19,7 @@ namespace ClockSaver
             pmScaleY = new float[256];
             pScaleXZ = 4f;
             pScaleY = 0.2f;
+            pRecalcScale();
         }
 
         #region getter/setter

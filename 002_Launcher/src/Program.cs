@@ -18,9 +18,9 @@ namespace Launcher
             // executable name is appended to it afterwards.
             string Path = "";
             RegistryKey CS3DS = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\garlevan\Clock3DSaver\");
-            // A missing key counts as a first run. An existing key is expected to hold
-            // ProgramPath.
-            if (CS3DS == null)
+            // A missing key, or one without ProgramPath (settings stored by ClockSaver /c alone),
+            // counts as a first run.
+            if (CS3DS == null || CS3DS.GetValue("ProgramPath") == null)
             {
                 FolderBrowserDialog InputPath = new FolderBrowserDialog();
                 InputPath.Description = "Please select the installation path for ClockSaver:";
@@ -28,12 +28,21 @@ namespace Launcher
                 if (InputPath.ShowDialog() == DialogResult.OK)
                 {
                     Path = InputPath.SelectedPath;
-                    // Writing under HKLM needs administrative rights.
-                    using (RegistryKey RegKey = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\garlevan\Clock3DSaver\"))
+                    // Writing under HKLM needs administrative rights; without them the saver still
+                    // starts from the chosen folder, on its built-in defaults.
+                    try
                     {
-                        RegKey.SetValue("ProgramPath", Path);
-                        RegKey.SetValue("DisplayMode", "512x384");
-                        RegKey.SetValue("ClockType", "1");
+                        using (RegistryKey RegKey = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\garlevan\Clock3DSaver\"))
+                        {
+                            RegKey.SetValue("ProgramPath", Path);
+                            RegKey.SetValue("DisplayMode", "512x384");
+                            RegKey.SetValue("ClockType", "1");
+                        }
+                    }
+                    catch (Exception ex) when (ex is UnauthorizedAccessException || ex is System.Security.SecurityException)
+                    {
+                        MessageBox.Show("The settings could not be stored: " + ex.Message, "ClockSaver",
+                            MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                 }
                 else
@@ -44,6 +53,7 @@ namespace Launcher
             else
             {
                 Path = CS3DS.GetValue("ProgramPath").ToString();
+                CS3DS.Close();
             }
 
             Path = System.IO.Path.Combine(Path, @"ClockSaver.exe");
