@@ -141,21 +141,23 @@ public class ClockSaverTests
         {
             ZModel model = new ZModel();
             model.Load(loaded, zip);
-            ZTexture[] textures = model.Textures.Values.Cast<ZTexture>().ToArray();
-            for (int pass = 0; pass < 2; pass++)
+            void AssertSavedTextures()
             {
                 DataSet saved = new DataSet();
                 model.Save(saved);
                 Assert.Equal(new[] { "Face.bmp", "Hands.bmp", "Hands.bmp", "Second.bmp" },
                     saved.Tables["Meshes"].Rows.Cast<DataRow>()
                          .Select(row => saved.Tables["Textures"].Rows[(int)row["Texture"]]["FileName"]));
-
-                // Then ids 3, 2, 1 in the order Save writes them: each later id equals an index
-                // already written.
-                foreach (ZMesh mesh in model.Meshes)
-                    mesh.Texture = (uint)(textures.Length - Array.FindIndex(textures, t => t.OpenGLID == mesh.Texture));
-                for (int i = 0; i < textures.Length; i++) textures[i].OpenGLID = (uint)(textures.Length - i);
             }
+            AssertSavedTextures();
+
+            // Ids 3, 2, 1 in the order Save writes them: each later id equals an index already
+            // written.
+            ZTexture[] textures = model.Textures.Values.Cast<ZTexture>().ToArray();
+            foreach (ZMesh mesh in model.Meshes)
+                mesh.Texture = (uint)(textures.Length - Array.FindIndex(textures, t => t.OpenGLID == mesh.Texture));
+            for (int i = 0; i < textures.Length; i++) textures[i].OpenGLID = (uint)(textures.Length - i);
+            AssertSavedTextures();
         }
     }
 
