@@ -47,7 +47,7 @@ namespace ClockSaver
                 GL.glTexParameteri(GL.GL_TEXTURE_2D, GL.GL_TEXTURE_MIN_FILTER, GL.GL_LINEAR_MIPMAP_NEAREST);
 
                 GL.gluBuild2DMipmaps(GL.GL_TEXTURE_2D, (int)(Alpha ? GL.GL_RGBA : GL.GL_RGB), TextureImage.Width, TextureImage.Height,
-                                (uint)(Alpha ? GL.GL_BGRA : GL.GL_BGR), GL.GL_UNSIGNED_BYTE, bmpData.Scan0);
+                                Alpha ? GL.GL_BGRA : GL.GL_BGR, GL.GL_UNSIGNED_BYTE, bmpData.Scan0);
                 // Unlock only after the upload, because Scan0 is valid only while the bits are
                 // locked.
                 TextureImage.UnlockBits(bmpData);

@@ -220,7 +220,7 @@ namespace ClockSaver
     }
     public int lua_get_nummeshes()
     {
-      return (int)Meshes.Count;
+      return Meshes.Count;
     }
     public int lua_mesh_spawn(int parSrcIndex)
     {

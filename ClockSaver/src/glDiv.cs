@@ -71,7 +71,7 @@ namespace glDiv
         /// </summary>
         public override void glDraw()
         {
-            OpenGL.glClear((uint)(OpenGL.GL_COLOR_BUFFER_BIT| OpenGL.GL_DEPTH_BUFFER_BIT));	// Clear The Screen And The Depth Buffer
+            OpenGL.glClear(OpenGL.GL_COLOR_BUFFER_BIT | OpenGL.GL_DEPTH_BUFFER_BIT);	// Clear The Screen And The Depth Buffer
             OpenGL.glLoadIdentity();				// Reset The View
 
             
