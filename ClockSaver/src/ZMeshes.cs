@@ -631,22 +631,19 @@ namespace ClockSaver
 				foreach ( ZTriangle tri in pTriangles  )
 				{
 					{						
-						PointF t1 = pTexCoords[tri.t1];
-						GL.glTexCoord2f(t1.X, pTexCoords[tri.t1].Y);
+						GL.glTexCoord2f(pTexCoords[tri.t1].X, pTexCoords[tri.t1].Y);
 						GL.glNormal3f(pNormals[tri.n1].x, pNormals[tri.n1].y, pNormals[tri.n1].z);
 						GL.glVertex3f(pVertices[tri.v1].x, pVertices[tri.v1].y, pVertices[tri.v1].z);
 					}
 					
 					{						
-						PointF t2 = pTexCoords[tri.t2];
-						GL.glTexCoord2f(t2.X, pTexCoords[tri.t2].Y);
+						GL.glTexCoord2f(pTexCoords[tri.t2].X, pTexCoords[tri.t2].Y);
 						GL.glNormal3f(pNormals[tri.n2].x, pNormals[tri.n2].y, pNormals[tri.n2].z);
 						GL.glVertex3f(pVertices[tri.v2].x, pVertices[tri.v2].y, pVertices[tri.v2].z);
 					}
 					
 					{						
-						PointF t3 = pTexCoords[tri.t3];
-						GL.glTexCoord2f(t3.X, pTexCoords[tri.t3].Y);
+						GL.glTexCoord2f(pTexCoords[tri.t3].X, pTexCoords[tri.t3].Y);
 						GL.glNormal3f(pNormals[tri.n3].x, pNormals[tri.n3].y, pNormals[tri.n3].z);
 						GL.glVertex3f(pVertices[tri.v3].x, pVertices[tri.v3].y, pVertices[tri.v3].z);
 					}

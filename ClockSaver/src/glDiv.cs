@@ -37,10 +37,6 @@ namespace glDiv
 		/// </summary>
 		protected override void InitGLContext()
 		{
-            float[] v=new float[4] {0.5f, 0.5f, 0.5f, 1f};
-            float[] lightPosition = { 0f, 0f, 2f, 1f };
-            float[] w = { 1f, 1f, 1f, 1f };
-
             OpenGL.glEnable(OpenGL.GL_TEXTURE_2D);
 			OpenGL.glShadeModel(OpenGL.GL_SMOOTH);
 			OpenGL.glClearColor(0.4f, 0.4f, 0.4f, 1.0f);
@@ -56,9 +52,9 @@ namespace glDiv
             OpenGL.glCullFace(OpenGL.GL_BACK);
 
             // Set up the diffuse, ambient and position values of light 1.
-            GL.glLightfv(OpenGL.GL_LIGHT1, OpenGL.GL_DIFFUSE, w);
-            GL.glLightfv(OpenGL.GL_LIGHT1, OpenGL.GL_AMBIENT, v);
-            GL.glLightfv(OpenGL.GL_LIGHT1, OpenGL.GL_POSITION, lightPosition);
+            GL.glLightfv(OpenGL.GL_LIGHT1, OpenGL.GL_DIFFUSE, LightDiffuse);
+            GL.glLightfv(OpenGL.GL_LIGHT1, OpenGL.GL_AMBIENT, LightAmbient);
+            GL.glLightfv(OpenGL.GL_LIGHT1, OpenGL.GL_POSITION, LightPosition);
             OpenGL.glEnable(OpenGL.GL_LIGHTING);
             OpenGL.glEnable(OpenGL.GL_LIGHT1);
             OpenGL.glDisable(OpenGL.GL_LIGHTING);
