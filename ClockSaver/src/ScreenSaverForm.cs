@@ -56,11 +56,11 @@ namespace ClockSaver
 
             switch (Options.DisplayMode)
             {
-                case "320x240": glDiv1.Size = new Size(320, 240); break;
-                case "512x384": glDiv1.Size = new Size(512, 384); break;
-                case "640x480": glDiv1.Size = new Size(640, 480); break;
-                case "800x600": glDiv1.Size = new Size(800, 600); break;
-                case "(Display size)": glDiv1.Dock = DockStyle.Fill; break;
+                case Options.cDM320: glDiv1.Size = new Size(320, 240); break;
+                case Options.cDM512: glDiv1.Size = new Size(512, 384); break;
+                case Options.cDM640: glDiv1.Size = new Size(640, 480); break;
+                case Options.cDM800: glDiv1.Size = new Size(800, 600); break;
+                case Options.cDMNone: glDiv1.Dock = DockStyle.Fill; break;
             }
 
             // A size taller than the form falls back to filling it.
