@@ -264,13 +264,13 @@ namespace ClockSaver
         private void timRefresh_Tick(object sender, EventArgs e)
         {
             DateTime vDT = DateTime.Now;
-            // Despite its name this holds DateTime ticks (100 ns each), not milliseconds.
-            float vMillisecondsFromLastTime = vDT.Ticks - pLastTime;
+            // The time since the last tick, in DateTime ticks (100 ns each).
+            float vElapsed = vDT.Ticks - pLastTime;
 
             //first time
             if (pLastTime == 0)
             {
-                vMillisecondsFromLastTime = 0;
+                vElapsed = 0;
                 pAngle = 0;
             }
 
@@ -279,7 +279,7 @@ namespace ClockSaver
            // Scales by the timer interval: with Interval 10 the divisor is 200000, so a tick
            // arriving 10 ms (100000 ticks) after the last one gives 0.5 degrees for the ecliptic
            // meshes.
-           vMillisecondsFromLastTime /= (timRefresh.Interval * 20000);
+           vElapsed /= (timRefresh.Interval * 20000);
 
             foreach (ZMesh mesh in pModel.Meshes)
             {
@@ -297,8 +297,8 @@ namespace ClockSaver
 
                     // Case 6 is the clock base. It doesn't move.
                     case 7: mesh.Rot.y = vDT.Hour * 15 + vDT.Minute / 2f; break;       // hour reflex
-                    case 8: mesh.Rot.y += vMillisecondsFromLastTime; break;  // ecliptic
-                    case 9: mesh.Rot.y -= vMillisecondsFromLastTime; break;  // ecliptic reflex
+                    case 8: mesh.Rot.y += vElapsed; break;  // ecliptic
+                    case 9: mesh.Rot.y -= vElapsed; break;  // ecliptic reflex
                     // 0.006 degrees per millisecond equals 6 per second, so this hand sweeps
                     // instead of stepping.
                     case 10: mesh.Rot.y = -(vDT.Second * 6 + vDT.Millisecond * 0.006f); break; // seconds
@@ -308,12 +308,12 @@ namespace ClockSaver
 
             // The sway uses a quarter of the ecliptic step: 0.5 becomes 0.125, so pAngle moves
             // 0.0625 degrees per on-time tick.
-            vMillisecondsFromLastTime /= 4.0f;
+            vElapsed /= 4.0f;
 
             if (pSwiInv)
-                pAngle -= 0.5 * vMillisecondsFromLastTime;
+                pAngle -= 0.5 * vElapsed;
             else
-                pAngle += 0.5 * vMillisecondsFromLastTime;
+                pAngle += 0.5 * vElapsed;
 
             // Clamps to ±45 and reverses direction, so the view swings back and forth.
             if (pAngle > 45 || pAngle < -45)
