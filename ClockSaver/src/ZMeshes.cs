@@ -336,9 +336,9 @@ namespace ClockSaver
 		{
 			//lee un archivo de objeto de texto (*.obj) a Uno de estos objetos
 			StreamReader sr;
-			ZVertex t;
-			ZTriangle v;
-			PointF p;
+			ZVertex vertex;
+			ZTriangle triangle;
+			PointF texCoord;
 
 			int i = 0;
 			string line;			
@@ -376,78 +376,78 @@ namespace ClockSaver
 					switch ( line.Substring(0,2) )
 					{
 						case "v ":
-							t = new ZVertex();
+							vertex = new ZVertex();
 							line = line.Substring(2);							
 							i = line.IndexOf(' ');
 							// The substring keeps the trailing space, which float.Parse accepts as
 							// whitespace.
-							t.x = float.Parse( line.Substring(0, i+1), us);
+							vertex.x = float.Parse( line.Substring(0, i+1), us);
 							line = line.Substring(i+1);
 							i = line.IndexOf(' ');
-							t.y = float.Parse( line.Substring(0, i+1), us);
+							vertex.y = float.Parse( line.Substring(0, i+1), us);
 							line = line.Substring(i+1);
-							t.z = float.Parse( line, us);							
-							pVertices.Add(t);						
+							vertex.z = float.Parse( line, us);							
+							pVertices.Add(vertex);						
 						break;
 
 						case "vn":
-							t = new ZVertex();
+							vertex = new ZVertex();
 							line = line.Substring(3);
 							i = line.IndexOf(' ');
-							t.x = float.Parse( line.Substring(0, i+1), us);
+							vertex.x = float.Parse( line.Substring(0, i+1), us);
 							line = line.Substring(i+1);
 							i = line.IndexOf(' ');
-							t.y = float.Parse( line.Substring(0, i+1), us);
+							vertex.y = float.Parse( line.Substring(0, i+1), us);
 							line = line.Substring(i+1);
-							t.z = float.Parse( line, us);					
-							pNormals.Add(t);						
+							vertex.z = float.Parse( line, us);					
+							pNormals.Add(vertex);						
 						break;
 
 						case "vt":
-							p = new PointF(0f, 0f);
+							texCoord = new PointF(0f, 0f);
 							line = line.Substring(3);
 							i = line.IndexOf(' ');
-							p.X = float.Parse( line.Substring(0, i+1), us);
+							texCoord.X = float.Parse( line.Substring(0, i+1), us);
 							line = line.Substring(i+1);							
-							p.Y = float.Parse( line, us);							
-							pTexCoords.Add(p);
+							texCoord.Y = float.Parse( line, us);							
+							pTexCoords.Add(texCoord);
 						break;
 
 						// Faces must be triangles written fully as v/t/n with all three indices;
 						// .obj indices are one-based, hence the -1, and negative relative indices
 						// are not handled.
 						case "f ":
-							v = new ZTriangle();
+							triangle = new ZTriangle();
 							line = line.Substring(2);
 							i = line.IndexOf('/');
-							v.v1 = int.Parse( line.Substring(0, i), us) - 1;
+							triangle.v1 = int.Parse( line.Substring(0, i), us) - 1;
 							line = line.Substring(i+1);
 							i = line.IndexOf('/');
-							v.t1 = int.Parse( line.Substring(0, i), us) - 1;
+							triangle.t1 = int.Parse( line.Substring(0, i), us) - 1;
 							line = line.Substring(i+1);
 							i = line.IndexOf(' ');
-							v.n1 = int.Parse( line.Substring(0, i), us) - 1;
+							triangle.n1 = int.Parse( line.Substring(0, i), us) - 1;
 							line = line.Substring(i+1);
 							
 							i = line.IndexOf('/');
-							v.v2 = int.Parse( line.Substring(0, i), us) - 1;
+							triangle.v2 = int.Parse( line.Substring(0, i), us) - 1;
 							line = line.Substring(i+1);
 							i = line.IndexOf('/');
-							v.t2 = int.Parse( line.Substring(0, i), us) - 1;
+							triangle.t2 = int.Parse( line.Substring(0, i), us) - 1;
 							line = line.Substring(i+1);
 							i = line.IndexOf(' ');
-							v.n2 = int.Parse( line.Substring(0, i), us) - 1;
+							triangle.n2 = int.Parse( line.Substring(0, i), us) - 1;
 							line = line.Substring(i+1);
 							
 							i = line.IndexOf('/');
-							v.v3 = int.Parse( line.Substring(0, i), us) - 1;
+							triangle.v3 = int.Parse( line.Substring(0, i), us) - 1;
 							line = line.Substring(i+1);
 							i = line.IndexOf('/');
-							v.t3 = int.Parse( line.Substring(0, i), us) - 1;
+							triangle.t3 = int.Parse( line.Substring(0, i), us) - 1;
 							line = line.Substring(i+1);
-							v.n3 = int.Parse( line, us) - 1;
+							triangle.n3 = int.Parse( line, us) - 1;
 							
-							pTriangles.Add(v);
+							pTriangles.Add(triangle);
 						break;
 					}
 				}
