@@ -669,27 +669,27 @@ namespace ClockSaver
 		/// </summary>
 		public void Load(DataSet parDS, string parZipName)
 		{		
-			ZMesh bi;
+			ZMesh mesh;
 			foreach (DataRow dr in parDS.Tables["Meshes"].Rows)
 			{
-				bi = new ZMesh();
-				bi.LoadOBJ(dr["filename"].ToString(), parZipName);	
+				mesh = new ZMesh();
+				mesh.LoadOBJ(dr["filename"].ToString(), parZipName);	
 				
-				bi.Pos.x = (float)dr["PosX"];
-				bi.Pos.y = (float)dr["PosY"];
-				bi.Pos.z = (float)dr["PosZ"];
+				mesh.Pos.x = (float)dr["PosX"];
+				mesh.Pos.y = (float)dr["PosY"];
+				mesh.Pos.z = (float)dr["PosZ"];
 				
-				bi.Rot.x = (float)dr["RotX"];
-				bi.Rot.y = (float)dr["RotY"];
-				bi.Rot.z = (float)dr["RotZ"];
+				mesh.Rot.x = (float)dr["RotX"];
+				mesh.Rot.y = (float)dr["RotY"];
+				mesh.Rot.z = (float)dr["RotZ"];
 
-				bi.Scale = (float)dr["scale"];
+				mesh.Scale = (float)dr["scale"];
 				// Integer columns come back boxed as int, so they are unboxed as int before
 				// narrowing.
-				bi.Texture = (uint)(int)dr["Texture"];
-				bi.DrawMode = (int)dr["Texturing"];
-				bi.ID = (short)(int)dr["ID"];
-				Add(bi);
+				mesh.Texture = (uint)(int)dr["Texture"];
+				mesh.DrawMode = (int)dr["Texturing"];
+				mesh.ID = (short)(int)dr["ID"];
+				Add(mesh);
 			}
 		}
 
@@ -716,22 +716,22 @@ namespace ClockSaver
 			parDS.Tables.Add(dt);
 
 			DataRow dr;
-			foreach (ZMesh bi in this)
+			foreach (ZMesh mesh in this)
 			{
 				dr = dt.NewRow();				
 				// DataTable column lookup ignores case when no other column differs only by case,
 				// so "FileName" reaches the "filename" column.
-				dr["FileName"] = bi.FileName;
-				dr["PosX"] = bi.Pos.x;
-				dr["PosY"] = bi.Pos.y;
-				dr["PosZ"] = bi.Pos.z;
-				dr["RotX"] = bi.Rot.x;
-				dr["RotY"] = bi.Rot.y;
-				dr["RotZ"] = bi.Rot.z;
-				dr["scale"] = bi.Scale;
-				dr["Texture"] = bi.Texture;
-				dr["Texturing"] = bi.DrawMode;
-				dr["ID"] = bi.ID;
+				dr["FileName"] = mesh.FileName;
+				dr["PosX"] = mesh.Pos.x;
+				dr["PosY"] = mesh.Pos.y;
+				dr["PosZ"] = mesh.Pos.z;
+				dr["RotX"] = mesh.Rot.x;
+				dr["RotY"] = mesh.Rot.y;
+				dr["RotZ"] = mesh.Rot.z;
+				dr["scale"] = mesh.Scale;
+				dr["Texture"] = mesh.Texture;
+				dr["Texturing"] = mesh.DrawMode;
+				dr["ID"] = mesh.ID;
 				dt.Rows.Add(dr);
 			}
 		}
