@@ -83,13 +83,13 @@ namespace ClockSaver
       dataTable.Columns.Add("Alpha", typeof(bool));
       parDS.Tables.Add(dataTable);
 
-      object[] Hashes = new object[Textures.Count];
-      Textures.CopyTo(Hashes, 0);
+      object[] Entries = new object[Textures.Count];
+      Textures.CopyTo(Entries, 0);
       int newTexNum = 0;
       List<DataRow> setRows = new List<DataRow>();
-      foreach (System.Collections.DictionaryEntry Hash in Hashes)
+      foreach (System.Collections.DictionaryEntry Entry in Entries)
       {
-        ZTexture texture = (ZTexture)Hash.Value;
+        ZTexture texture = (ZTexture)Entry.Value;
         DataRow dataRow = dataTable.NewRow();
         dataRow["FileName"] = texture.FileName;
         dataRow["Alpha"] = texture.Alpha;
@@ -109,7 +109,7 @@ namespace ClockSaver
       }
     }
 
-    protected bool otb(object val)
+    protected bool pHasValue(object val)
     {
       if (val == null) { return false; }
       if (val == DBNull.Value) { return false; }
@@ -131,7 +131,7 @@ namespace ClockSaver
         foreach (DataRow meshRow in parDS.Tables["Meshes"].Rows)
         {
           int r = (int)meshRow["Texture"];
-          if (r == count && otb(meshRow["set"])==false)
+          if (r == count && pHasValue(meshRow["set"])==false)
           {
             meshRow["Texture"] = texture.OpenGLID;
             meshRow["set"] = true;
